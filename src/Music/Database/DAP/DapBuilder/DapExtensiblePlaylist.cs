@@ -199,9 +199,10 @@ namespace Zalnodor.Music.Database.DAP.DapBuilder
 
 	public class DapExtensiblePlaylist_Video : DapExtensiblePlaylist
 	{
-        public class Track
+        public class Track : DapExtensibleVideoTrack
         {
             public Track(string filePath, string trackTitle)
+                : base(filePath, trackTitle)
             {
             }
         }

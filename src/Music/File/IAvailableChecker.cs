@@ -1,0 +1,10 @@
+namespace Zalnodor.Music.File
+{
+	public interface IAvailableChecker
+	{
+		/// <summary>
+		/// ムービーファイルであるか？
+		/// </summary>
+		bool CheckMovie(string filePath);
+	}
+}
