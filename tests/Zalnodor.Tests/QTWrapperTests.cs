@@ -80,6 +80,13 @@ namespace Zalnodor.Tests
 			Assert.Contains(volumes.Take(peak), v => v > 0 && v < volumes[peak]);
 			Assert.Contains(volumes.Skip(peak), v => v > 0 && v < volumes[peak]);
 			Assert.Equal(1f, wrapper.axQTControl.Movie.AudioVolume);
+
+			// Negative arguments keep the stored start and length, and the fade with them.
+			stops.Clear();
+			volumes.Clear();
+			wrapper.ZapPlay(-1, -1);
+			Assert.True(Media.PumpUntil(() => stops.Count > 0, 5000, () => { if (stops.Count == 0) volumes.Add(wrapper.axQTControl.Movie.AudioVolume); }));
+			Assert.Contains(volumes, v => v > 0);
 		}
 
 		[Fact]

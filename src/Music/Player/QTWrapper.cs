@@ -430,9 +430,7 @@ namespace Zalnodor.Music.Player
 		{
 			if (true == IsReady)
 			{
-				// A negative argument keeps the stored value. However, the fade below is built
-				// from the raw arguments, so a negative number wraps to a huge value through the
-				// uint cast.
+				// A negative argument keeps the stored value.
 				if (0 <= zapTime)
 				{
 					_zapTime = zapTime;
@@ -444,10 +442,10 @@ namespace Zalnodor.Music.Player
 				if (true == IsReady)
 				{
 					// ZapPlayで表示のPlayTimeを更新
-					_playingTime = (uint)(zapTime * 1000);
+					_playingTime = (uint)(_zapTime * 1000);
 
 					// ボリューム操作は開始/終了時間と現在時間と有効ボリュームを設定して、内部で自動設定可能なように改造。
-					initializeVolumeFade((uint)zapTime * 1000, (uint)zapPlaybackTime * 1000, _playingTime, _originalVolume);
+					initializeVolumeFade((uint)_zapTime * 1000, (uint)_zapPlaybackTime * 1000, _playingTime, _originalVolume);
 					// This seeks using _zapTime, which may be the earlier stored value if the
 					// argument was negative.
 					SetSeekTime(_zapTime);
