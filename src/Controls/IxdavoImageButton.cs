@@ -461,6 +461,7 @@ namespace Zalnodor.Controls
             path.AddEllipse(new Rectangle(-1, -1, this.Width + 2, this.Height + 2));
 
             this.Region = new Region(path);
+            path.Dispose();
         }
 
 
