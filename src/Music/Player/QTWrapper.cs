@@ -124,7 +124,7 @@ namespace Zalnodor.Music.Player
 		/// <param name="e"></param>
 		private void axQTControl_QTEvent(object sender, AxQTOControlLib._IQTControlEvents_QTEventEvent e)
 		{
-			switch ((int)e.eventID)
+			switch (e.eventID)
 			{
 				case (int)QTOLibrary.QTEventIDsEnum.kQTEventMovieDidEnd:
 					Stop();
@@ -143,8 +143,7 @@ namespace Zalnodor.Music.Player
 		{
 			if (null != OnCurrentPositionChanged)
 			{
-				int newCurrentPosition = currentPosition;
-				CurrentPositionChangedEventArgs args = new CurrentPositionChangedEventArgs(newCurrentPosition, _duration);
+				CurrentPositionChangedEventArgs args = new CurrentPositionChangedEventArgs(currentPosition, _duration);
 
 				OnCurrentPositionChanged(this, args);
 			}
@@ -222,7 +221,7 @@ namespace Zalnodor.Music.Player
 			{
 				return;
 			}
-			axQTControl.Movie.AudioVolume = (float)volume / (float)100f;
+			axQTControl.Movie.AudioVolume = volume / 100f;
 		}
 
 		/// <summary>
