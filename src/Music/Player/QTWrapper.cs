@@ -105,12 +105,12 @@ namespace Zalnodor.Music.Player
 			// Whole seconds only, because integer division drops the remainder: at a time scale of
 			// 600, a movie time of 1500 gives 2. The zap end test below compares this value in
 			// seconds against _zapTime and _zapPlaybackTime.
-			int msectime = nowtime / axQTControl.Movie.TimeScale;
-			CurrentPositionChangedEvent(msectime);
-			// Unlike msectime, this value is in milliseconds and keeps sub-second precision: 1500
+			int sectime = nowtime / axQTControl.Movie.TimeScale;
+			CurrentPositionChangedEvent(sectime);
+			// Unlike sectime, this value is in milliseconds and keeps sub-second precision: 1500
 			// at scale 600 gives 2500. The volume fade is driven by this value.
 			_playingTime = transQtMovieTimeToMsec(axQTControl.Movie.Time, axQTControl.Movie.TimeScale);
-			if (IsZapPlayEndTime(msectime))
+			if (IsZapPlayEndTime(sectime))
 			{
 				Stop();
 				StopMusicPlaybackEvent(PlaybackStopState.MediaEnded, null);
