@@ -500,8 +500,8 @@ namespace Zalnodor.Controls
                 // The icon is fitted to a box inset 3 pixels on each side and centred on the other
                 // axis, keeping its aspect ratio. On a 24x24 button the box is 18x18, so a 32x16
                 // icon scales by 18/32 = 0.5625 to 18x9 and lands at (3,7).
-                float imageSizeFloat = (float)clientRect.Width / (float)drawIconImage.Width;
-                float height = (float)drawIconImage.Height * imageSizeFloat;
+                float imageSizeFloat = (float)clientRect.Width / drawIconImage.Width;
+                float height = drawIconImage.Height * imageSizeFloat;
 
                 //描画矩形を生成
                 rect = new Rectangle(clientRect.X , (int)(buttonRectCenterY - (height / 2)),
@@ -511,8 +511,8 @@ namespace Zalnodor.Controls
             {
                 // Square and taller icons fit the box height instead. A 16x32 icon on a 24x24
                 // button becomes 9x18 at (7,3).
-                float imageSizeFloat = (float)clientRect.Height / (float)drawIconImage.Height;
-                float width = (float)drawIconImage.Width * imageSizeFloat;
+                float imageSizeFloat = (float)clientRect.Height / drawIconImage.Height;
+                float width = drawIconImage.Width * imageSizeFloat;
 
                 //描画矩形を生成
                 rect = new Rectangle((int)(buttonRectCenterX - (width / 2)), clientRect.Y  ,
