@@ -34,7 +34,7 @@ namespace Zalnodor.Music.Database.DAP.DapBuilder
 		/// <summary>
 		/// Call once, before writing and before GetDataSize. dataSize is never reset, so a second
 		/// call adds everything again. Every string has to be registered in the table by
-		/// FixStringIndex before the table's total size is read on line 47.
+		/// FixStringIndex before the table's total size is read at the end.
 		/// </summary>
 		public void Build()
 		{
