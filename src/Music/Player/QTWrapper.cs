@@ -653,7 +653,7 @@ namespace Zalnodor.Music.Player
 		#endregion
 	}
     /// <summary>
-    /// Adapter class which captures the subset of MTControl
+    /// Adapter class which captures the subset of AxQTControl
     /// that we use.
     /// </summary>
     class QuickTimeControlSubsetAdapter : IQTControlProxy
